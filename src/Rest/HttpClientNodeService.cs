@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Net;
 using System.Net.Http;
+using Newtonsoft.Json;
 
 namespace Neo4jConnect.Rest
 {
@@ -69,8 +70,8 @@ namespace Neo4jConnect.Rest
         public void SetProperty(ulong nodeId, string propertyName, string propertyValue)
         {
             var resourcePath = string.Format("node/{0}/properties/{1}", nodeId, propertyName);
-            // The value is quoted to form a JSON string, with no escaping of the value itself.
-            client.Put(resourcePath, new StringContent("\"" + propertyValue + "\""))
+            // The value is quoted and escaped to form a JSON string.
+            client.Put(resourcePath, new StringContent(JsonConvert.ToString(propertyValue)))
                   .EnsureStatusCode(HttpStatusCode.NoContent);
         }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using Newtonsoft.Json;
 
 namespace Neo4jConnect.Rest
 {
@@ -57,9 +58,8 @@ namespace Neo4jConnect.Rest
         public void SetProperty(ulong relationshipId, string propertyName, string propertyValue)
         {
             var resourcePath = string.Format("relationship/{0}/properties/{1}", relationshipId, propertyName);
-            // The value is wrapped in double quotes to make it a JSON string; quotes inside the
-            // value are not escaped, so it must not contain them.
-            client.Put(resourcePath, new StringContent("\"" + propertyValue + "\""))
+            // The value is wrapped in double quotes and escaped to make it a JSON string.
+            client.Put(resourcePath, new StringContent(JsonConvert.ToString(propertyValue)))
                   .EnsureStatusCode(HttpStatusCode.NoContent);
         }
 

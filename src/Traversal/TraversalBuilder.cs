@@ -12,7 +12,10 @@ namespace Neo4jConnect.Traversal
     public class TraversalBuilder
     {
         private TraversalOrder order;
-        private ReturnableEvaluator returnableEvaluator;
+        /// <summary>
+        /// Every node, the start node included, unless WithReturn is called.
+        /// </summary>
+        private ReturnableEvaluator returnableEvaluator = new BuiltInReturnableEvaluator(BuiltInReturnableEvaluatorType.All);
         /// <summary>
         /// One level deep unless WithMaxDepth is called.
         /// </summary>
@@ -79,8 +82,6 @@ namespace Neo4jConnect.Traversal
             dynamic traversalObject = new JObject();
             traversalObject.order = order.GetDescription();
             traversalObject.relationships = jsonModel;
-            // A return filter must have been set through WithReturn first; it is dereferenced here
-            // without a check.
             traversalObject["return_filter"] = returnableEvaluator.ToJson();
             // Underscored keys are set by indexer because they are not valid dynamic member names.
             traversalObject["max_depth"] = maxDepth;

@@ -125,6 +125,9 @@ namespace Neo4jConnect.Tests
             var stored = JObject.Parse(graphDatabase.RestService.Relationship.GetProperties(relationship.Id));
             Assert.Equal("2001", (string)stored["since"]);
 
+            graphDatabase.RestService.Relationship.SetProperty(relationship.Id, "note", "say \"hi\" \\ bye");
+            Assert.Equal("say \"hi\" \\ bye", (string)JToken.Parse(graphDatabase.RestService.Relationship.GetProperty(relationship.Id, "note")));
+
             relationship.Delete();
             Assert.Equal(HttpStatusCode.NotFound, Assert.Throws<Neo4jRestException>(() => graphDatabase.RestService.Relationship.GetProperties(relationship.Id)).StatusCode);
         }
@@ -146,6 +149,7 @@ namespace Neo4jConnect.Tests
                 .WithRelationship(TestRelationship.KNOWS, RelationshipDirection.In).WithReturn(BuiltInReturnableEvaluatorType.AllButStartNode))));
             Assert.Equal(Ids(new[] { last }), Ids(first.Traverse(new TraversalBuilder().WithMaxDepth(2)
                 .WithReturn("position.endNode().getProperty('name') == 'last'"))));
+            Assert.Equal(Ids(new[] { first, middle }), Ids(first.Traverse(new TraversalBuilder().WithRelationship(TestRelationship.KNOWS))));
         }
 
         [Fact]
@@ -178,6 +182,8 @@ namespace Neo4jConnect.Tests
             nodes.SetProperty(id, "colour", "red");
             nodes.SetProperty(id, "size", "big");
             Assert.Equal("\"red\"", nodes.GetProperty(id, "colour"));
+            nodes.SetProperty(id, "quote", "say \"hi\" \\ bye");
+            Assert.Equal("say \"hi\" \\ bye", (string)JToken.Parse(nodes.GetProperty(id, "quote")));
 
             nodes.RemoveProperty(id, "colour");
             Assert.Equal(HttpStatusCode.NotFound, Assert.Throws<Neo4jRestException>(() => nodes.GetProperty(id, "colour")).StatusCode);

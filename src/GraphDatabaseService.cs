@@ -27,9 +27,9 @@ namespace Neo4jConnect
         {
         }
 
-        public GraphDatabaseService(IRestService resetService)
+        public GraphDatabaseService(IRestService restService)
         {
-            restService = resetService;
+            this.restService = restService;
         }
 
         /// <summary>
@@ -159,11 +159,11 @@ namespace Neo4jConnect
         {
             var json = restService.Traversal.Traverse(nodeId, TraversalReturnType.Node, builder.Build());
 
-            foreach (JObject jsonRelationship in JArray.Parse(json).Cast<JObject>())
+            foreach (JObject jsonNode in JArray.Parse(json).Cast<JObject>())
             {
                 Node node = new Node();
                 node.Init(this);
-                node.ReadJson(jsonRelationship);
+                node.ReadJson(jsonNode);
 
                 yield return node;
             }

@@ -85,9 +85,9 @@ namespace Neo4jConnect
         /// </summary>
         public virtual void DeleteWithRelationships()
         {
-            foreach (var relationshipOnNodeRelationship in GetRelationships())
+            foreach (var relationship in GetRelationships())
             {
-                relationshipOnNodeRelationship.Delete();
+                relationship.Delete();
             }
 
             Delete();

@@ -31,20 +31,18 @@ namespace Neo4jConnect.Rest
                             .Content.ReadAsString();
         }
 
-        public void SetProperties(ulong nodeId, string relationshipData)
+        public void SetProperties(ulong relationshipId, string relationshipData)
         {
-            // Despite the parameter name, this id goes into the relationship path, so it must be a
-            // relationship id.
-            var resourcePath = string.Format("relationship/{0}/properties", nodeId);
+            var resourcePath = string.Format("relationship/{0}/properties", relationshipId);
             client.Put(resourcePath, new StringContent(relationshipData, null, "application/json"))
                   .EnsureStatusCode(HttpStatusCode.NoContent);
         }
 
-        public string GetProperties(ulong nodeId)
+        public string GetProperties(ulong relationshipId)
         {
             // A 204 is accepted as well as 200, so a relationship with no properties returns the
             // empty body instead of failing.
-            return client.Get(string.Format("relationship/{0}/properties", nodeId))
+            return client.Get(string.Format("relationship/{0}/properties", relationshipId))
                          .EnsureStatusCode(HttpStatusCode.OK, HttpStatusCode.NoContent)
                          .Content.ReadAsString();
         }

@@ -18,11 +18,11 @@ namespace Neo4jConnect.Rest
             this.client = client;
         }
 
-        public string Traverse(ulong nodeId, TraversalReturnType returnType, string nodeData)
+        public string Traverse(ulong nodeId, TraversalReturnType returnType, string traversalData)
         {
-            // The return type lower-cased becomes the last path segment; nodeData is the traversal
-            // description as JSON.
-            return client.Post(string.Format("node/{0}/traverse/{1}", nodeId, returnType.ToString().ToLower()), new StringContent(nodeData))
+            // The return type lower-cased becomes the last path segment; traversalData is the
+            // traversal description as JSON.
+            return client.Post(string.Format("node/{0}/traverse/{1}", nodeId, returnType.ToString().ToLower()), new StringContent(traversalData))
                          .EnsureStatusCode(HttpStatusCode.OK)
                          .Content.ReadAsString();
         }

@@ -11,8 +11,8 @@ namespace Neo4jConnect.Rest
         string Create(ulong nodeId, string relationshipData);
         void Delete(ulong relationshipId);
         
-        void SetProperties(ulong nodeId, string relationshipData);
-        string GetProperties(ulong nodeId);
+        void SetProperties(ulong relationshipId, string relationshipData);
+        string GetProperties(ulong relationshipId);
         void RemoveProperties(ulong relationshipId);
 
         void SetProperty(ulong relationshipId, string propertyName, string propertyValue);

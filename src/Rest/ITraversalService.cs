@@ -6,7 +6,7 @@ namespace Neo4jConnect.Rest
         /// The return type chooses whether nodes, relationships or paths come back in the result
         /// string.
         /// </summary>
-        string Traverse(ulong nodeId, TraversalReturnType returnType, string nodeData);
+        string Traverse(ulong nodeId, TraversalReturnType returnType, string traversalData);
     }
 
     public enum TraversalReturnType

@@ -4,7 +4,7 @@ using System.Reflection;
 
 namespace Neo4jConnect
 {
-    internal static class JsonExtensions
+    internal static class EnumExtensions
     {
         /// <summary>
         /// A member without a DescriptionAttribute falls back to its name. A value that is no

@@ -94,7 +94,7 @@ namespace Neo4jConnect
         {
             var json = restService.Relationship.GetRelationshipsOnNode(id, RelationshipDirection.All, Enumerable.Empty<string>());
 
-            foreach (JObject jsonRelationship in JArray.Parse(json).Cast<JObject>())
+            foreach (JObject jsonRelationship in JArray.Parse(json))
             {
                 Relationship relationship = new Relationship();
                 relationship.Init(this);
@@ -159,7 +159,7 @@ namespace Neo4jConnect
         {
             var json = restService.Traversal.Traverse(nodeId, TraversalReturnType.Node, builder.Build());
 
-            foreach (JObject jsonNode in JArray.Parse(json).Cast<JObject>())
+            foreach (JObject jsonNode in JArray.Parse(json))
             {
                 Node node = new Node();
                 node.Init(this);

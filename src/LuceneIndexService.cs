@@ -50,7 +50,7 @@ namespace Neo4jConnect
         {
             var json = graphDatabaseService.RestService.Index.QueryIndex("fulltext", key, value);
 
-            foreach (JToken jsonNode in JArray.Parse(json).Cast<JToken>())
+            foreach (JToken jsonNode in JArray.Parse(json))
             {
                 Node node = new Node();
                 node.Init(graphDatabaseService);
